@@ -54,7 +54,7 @@ namespace UnityEngine
             Input.down = Input.pressed.ToHashSet();
             Input.pressed.Clear();
             var now = objects.ToList();
-            MonoBehaviour[] Behaviours() => now.Where(g => g.activeInHierarchy && !g.destroyed)
+            MonoBehaviour[] Behaviours() => now.Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
             foreach (var b in Behaviours().Where(b => !b.started))
             {
