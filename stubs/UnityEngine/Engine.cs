@@ -65,11 +65,12 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started && b.gameObject.activeInHierarchy)) b.Send("Update");
 
             var active = objects.Where(g => g.activeInHierarchy).ToList();
-            foreach (var body in active.Select(g => g.GetComponent<Rigidbody2D>()).Where(r => r != null))
+            var bodies = active.Select(g => g.GetComponent<Rigidbody2D>()).Where(r => r != null).ToList();
+            foreach (var body in bodies)
                 foreach (var zone in active.Where(g => g != body.gameObject).SelectMany(g => g.components.OfType<Collider2D>()))
                     if (zone.Contains(body.position))
                         foreach (var b in body.GetComponents<MonoBehaviour>()) b.Send("OnTriggerStay2D", zone);
-            foreach (var body in active.Select(g => g.GetComponent<Rigidbody2D>()).Where(r => r != null))
+            foreach (var body in bodies)
             {
                 body.velocity += body.force * (1f / FramesPerSecond);
                 body.force = Vector2.zero;

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine: objects, components and their hierarchy, no more than the scripts call.
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
