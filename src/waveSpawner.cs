@@ -23,7 +23,7 @@ public class waveSpawner : MonoBehaviour
     {
         // The template stays inactive; only its clones are switched on.
         pingu.SetActive(false);
-        nextSpawn = 2;
+        nextSpawn = Time.time + 2;
         leftInWave = waveSizes[waveNo];
         announcer.SetTrigger("Wave1");
     }

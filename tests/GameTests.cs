@@ -191,10 +191,16 @@ public class GameTests : IDisposable
     [Fact]
     public void WavesComeInTurnUntilWon()
     {
-        Engine.Start("main");
+        // Through the menu, so the clock is past 2 seconds when the first wave waits 2 seconds.
+        Engine.Start("menu");
+        Engine.Run(3);
+        Program.Do("click StartGame");
+        Engine.Frame();
         var flocking = Find<Flocking>();
         flocking.player.gameObject.tag = "Untagged";
         foreach (var b in flocking.buckets) b.GetComponent<bucket>().fishes = 1000;
+        Engine.Run(1.9f);
+        Assert.Equal(0, Penguins());
         int most = 0;
         for (int i = 0; i < 600; i++)
         {
