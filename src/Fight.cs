@@ -66,24 +66,24 @@ public class Fight : MonoBehaviour
         {
             return;
         }
-        Vector2 culprit = Vector2.zero;
-        GameObject[] ffs = GameObject.FindGameObjectsWithTag("fighter");
+        Vector2 target = Vector2.zero;
+        GameObject[] fighters = GameObject.FindGameObjectsWithTag("fighter");
         // Every enemy within reach loses strength on every frame, so damage grows with frame rate.
         // The sword points at the last enemy found.
-        foreach (GameObject ff in ffs)
+        foreach (GameObject fighter in fighters)
         {
-            if (ff == gameObject) continue;
-            if (ff.GetComponent<Fight>().team == this.team) continue;
-            Vector2 other = ff.GetComponent<Rigidbody2D>().position;
+            if (fighter == gameObject) continue;
+            if (fighter.GetComponent<Fight>().team == this.team) continue;
+            Vector2 other = fighter.GetComponent<Rigidbody2D>().position;
             float d = Vector2.Distance(other, rb.position);
             if (d > reach)
             {
                 continue;
             }
-            culprit = other;
-            ff.GetComponent<Fight>().LoseGuard(strength);
+            target = other;
+            fighter.GetComponent<Fight>().LoseGuard(strength);
         }
-        if (culprit == Vector2.zero)
+        if (target == Vector2.zero)
         {
             swordRoot.gameObject.SetActive(false);
         }
@@ -93,19 +93,19 @@ public class Fight : MonoBehaviour
             gameState.Spang();
             if (swordRoot != null)
             {
-                Vector2 dir = culprit - rb.position;
+                Vector2 dir = target - rb.position;
                 // The angle from the left is unsigned. Negating it when the enemy is above makes
                 // the turn signed, so an enemy straight up gives -90.
-                float dang = Vector2.Angle(Vector2.left, dir);
-                if (dir.y > 0) dang *= -1;
-                swordRoot.localRotation = Quaternion.AngleAxis(dang, Vector3.forward);
+                float angle = Vector2.Angle(Vector2.left, dir);
+                if (dir.y > 0) angle *= -1;
+                swordRoot.localRotation = Quaternion.AngleAxis(angle, Vector3.forward);
                 // Wrapping into 0..360 lets the depth and flip ranges below be tested.
-                for (; dang > 360; dang -= 360) ;
-                for (; dang < 0; dang += 360) ;
-                swordRoot.localPosition = new Vector3(swordRoot.localPosition.x, swordRoot.localPosition.y, (dang<340 && dang>200)?-0.5f:0.5f);
+                for (; angle > 360; angle -= 360) ;
+                for (; angle < 0; angle += 360) ;
+                swordRoot.localPosition = new Vector3(swordRoot.localPosition.x, swordRoot.localPosition.y, (angle<340 && angle>200)?-0.5f:0.5f);
                 if (swordSprite != null)
                 {
-                    swordSprite.flipX = (dang > 90 && dang < 270);
+                    swordSprite.flipX = (angle > 90 && angle < 270);
                 }
             }
         }
