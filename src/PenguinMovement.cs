@@ -48,7 +48,7 @@ public class PenguinMovement : MonoBehaviour
         {
             return new Vector2();
         }
-        return (((flocking.getPcj() - rb.position) / (float)(n-1)) - rb.position) * rule1Speed;
+        return (((flocking.getPcj() - rb.position) / (n-1)) - rb.position) * rule1Speed;
     }
 
     /// <summary>
@@ -89,7 +89,7 @@ public class PenguinMovement : MonoBehaviour
         {
             return new Vector2();
         }
-        return ((flocking.getPvj() - rb.velocity) / (float)(n-1)) * rule3Speed;
+        return ((flocking.getPvj() - rb.velocity) / (n-1)) * rule3Speed;
     }
 
     private Vector2 Rule4()

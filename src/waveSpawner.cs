@@ -65,9 +65,7 @@ public class waveSpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float t = Time.time;
-
-        if (t < nextSpawn)
+        if (Time.time < nextSpawn)
         {
             return;
         }
@@ -101,8 +99,7 @@ public class waveSpawner : MonoBehaviour
 
         var pin = pingu;
         // Integers 0 to 5: each special variant appears 1 time in 6, and the plain penguin 4 in 6.
-        int p = Random.Range(0, 6);
-        switch(p)
+        switch(Random.Range(0, 6))
         {
             case 0: pin = pinguCare;break;
             case 1: pin = pinguPirate;break;
@@ -110,8 +107,7 @@ public class waveSpawner : MonoBehaviour
 
         var guy = Object.Instantiate(pin);
 
-        float y = 3;
-        Vector2 where = new Vector2(Random.Range(-6.0f, 6.0f), y);
+        Vector2 where = new Vector2(Random.Range(-6.0f, 6.0f), 3);
         guy.GetComponent<Transform>().position = where;
         // Tagging makes the clone fight, flock and count toward the limit.
         guy.tag = "fighter";
